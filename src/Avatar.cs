@@ -188,11 +188,13 @@ namespace Ludum22
                 // At 100 pixels per second and 30 updates per second each step is about 3 pixels.
                 rect.X = (int)(position.X + (100 * gameTime.ElapsedGameTime.TotalSeconds));
                 currentAnimation = avatarAnimations[1];
+                state = MoveState.MoveRightState;
             }
             else if (direction == Direction.Left)
             {
                 rect.X = (int)(position.X - (100 * gameTime.ElapsedGameTime.TotalSeconds));
                 currentAnimation = avatarAnimations[2];
+                state = MoveState.MoveLeftState;
             }
  
             if (frameStatus == 0)
@@ -239,6 +241,7 @@ namespace Ludum22
             // The FallingState value 3 has no matching animation in the list and would be out of
             // range here.
             currentAnimation = avatarAnimations[(int)state];
+            this.state = state;
         }
     }
 }
