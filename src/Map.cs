@@ -27,9 +27,9 @@ namespace Ludum22
  
             // Each file needs at least twelve lines of at least twenty characters, or ReadLine
             // returns null or the index goes out of range.
-            Stream stream = TitleContainer.OpenStream("Content/" + file);
+            using Stream stream = TitleContainer.OpenStream("Content/" + file);
  
-            StreamReader reader = new StreamReader(stream);
+            using StreamReader reader = new StreamReader(stream);
  
             for (int i = 0; i < ROW; ++i)
             {
