@@ -144,16 +144,15 @@ namespace Ludum22
             }
  
  
-            Rectangle rect = new Rectangle();
-            rect = getRect();
+            Rectangle rect = getRect();
             rect.Y += (int)ySpeed;
             // Copies one screen width to each side catch blocks the avatar touches while it wraps
             // across the left or right edge.
             Rectangle left = rect;
             Rectangle right = rect;
  
-            left.X -= (int)800;
-            right.X += (int)800;
+            left.X -= 800;
+            right.X += 800;
  
  
             // On landing the fall speed resets but the position is left as it is, so the avatar

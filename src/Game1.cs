@@ -150,19 +150,17 @@ namespace Ludum22
                 {
                     mAvatar.setAnimation(Avatar.MoveState.IdleState);
  
-                    double currentSpeed = 0;
                     Vector2 dir = tl - mAvatar.position;
                     double angle = Math.Atan2(dir.Y, dir.X);
                     // The spread grows with distance from the avatar: a click 180 pixels away
                     // gives a deviation of 30, so each particle is offset by up to 29/60 radian,
                     // about 0.48.
-                    double angleDeviation = (float)((tl - mAvatar.position).Length() / 6);
+                    double angleDeviation = (tl - mAvatar.position).Length() / 6;
                     foreach (Particle particle in particles)
                     {
                         // All thirty particles are relaunched at once, cutting short any burst
                         // still in flight.
                         particle.burst(mAvatar.position, angle + rand.Next(-(int)angleDeviation, (int)angleDeviation) / 60.0, 10);
-                        currentSpeed += 2;
                     }
                 }
             }

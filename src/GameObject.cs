@@ -32,11 +32,11 @@ namespace Ludum22
         {
             if (tl.X > position.X+currentFrame.Width)
             {
-                position.X += (float)((100 * gameTime.ElapsedGameTime.TotalSeconds));
+                position.X += (float)(100 * gameTime.ElapsedGameTime.TotalSeconds);
             }
             else if (tl.X < position.X)
             {
-                position.X -= (float)((100 * gameTime.ElapsedGameTime.TotalSeconds));
+                position.X -= (float)(100 * gameTime.ElapsedGameTime.TotalSeconds);
             }
         }
     }
