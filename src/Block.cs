@@ -49,12 +49,10 @@ namespace Ludum22
             if (statusIndicator < status && statusIndicator < 245)
             {
                 statusIndicator += 10;
-                return;
             }
             else
             {
                 statusIndicator = status;
-                return;
             }
         }
         public void draw(SpriteBatch spriteBatch)

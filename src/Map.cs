@@ -42,14 +42,10 @@ namespace Ludum22
                     switch (s[j])
                     {
                         case '*':
-                            Block block = new Block(j * 40, i * 40, true);
- 
-                            blockList.Add(block);
+                            blockList.Add(new Block(j * 40, i * 40, true));
                             break;
                         case '#':
-                            Block block2 = new Block(j * 40, i * 40, false);
- 
-                            blockList.Add(block2);
+                            blockList.Add(new Block(j * 40, i * 40, false));
                             break;
  
                         case 's':
