@@ -96,29 +96,29 @@ namespace Ludum22
         {
             avatarAnimations = new List<Texture2D[]>();
  
-            Texture2D[] animation0 = new Texture2D[4];
-            Texture2D[] animation1 = new Texture2D[4];
-            Texture2D[] animation2 = new Texture2D[4];
+            Texture2D[] idleAnimation = new Texture2D[4];
+            Texture2D[] rightAnimation = new Texture2D[4];
+            Texture2D[] leftAnimation = new Texture2D[4];
  
             for (int i = 0; i < 4; ++i)
             {
-                animation0[i] = content.Load<Texture2D>("avatar/idle/idle" + (i + 1));
+                idleAnimation[i] = content.Load<Texture2D>("avatar/idle/idle" + (i + 1));
             }
-            currentAnimation = animation0;
-            avatarAnimations.Add(animation0);
+            currentAnimation = idleAnimation;
+            avatarAnimations.Add(idleAnimation);
  
             for (int i = 0; i < 4; ++i)
             {
-                animation1[i] = content.Load<Texture2D>("avatar/moveright/right" + (i + 1));
+                rightAnimation[i] = content.Load<Texture2D>("avatar/moveright/right" + (i + 1));
             }
-            avatarAnimations.Add(animation1);
+            avatarAnimations.Add(rightAnimation);
  
  
             for (int i = 0; i < 4; ++i)
             {
-                animation2[i] = content.Load<Texture2D>("avatar/moveLeft/Left" + (i + 1));
+                leftAnimation[i] = content.Load<Texture2D>("avatar/moveLeft/Left" + (i + 1));
             }
-            avatarAnimations.Add(animation2);
+            avatarAnimations.Add(leftAnimation);
  
         }
  
