@@ -186,14 +186,12 @@ namespace Ludum22
             {
                 // At 100 pixels per second and 30 updates per second each step is about 3 pixels.
                 rect.X = (int)(position.X + (100 * gameTime.ElapsedGameTime.TotalSeconds));
-                currentAnimation = avatarAnimations[1];
-                state = MoveState.MoveRightState;
+                setAnimation(MoveState.MoveRightState);
             }
             else if (direction == Direction.Left)
             {
                 rect.X = (int)(position.X - (100 * gameTime.ElapsedGameTime.TotalSeconds));
-                currentAnimation = avatarAnimations[2];
-                state = MoveState.MoveLeftState;
+                setAnimation(MoveState.MoveLeftState);
             }
  
             if (frameStatus == 0)
