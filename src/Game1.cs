@@ -155,7 +155,7 @@ namespace Ludum22
                     // The spread grows with distance from the avatar: a click 180 pixels away
                     // gives a deviation of 30, so each particle is offset by up to 29/60 radian,
                     // about 0.48.
-                    double angleDeviation = (tl - mAvatar.position).Length() / 6;
+                    double angleDeviation = dir.Length() / 6;
                     foreach (Particle particle in particles)
                     {
                         // All thirty particles are relaunched at once, cutting short any burst
